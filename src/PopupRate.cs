@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupRate : Popup
+{
+    public override void EndPopup()
+    {
+        Destroy(gameObject);
+    }
+}
