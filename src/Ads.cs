@@ -54,6 +54,16 @@ public class Ads : MonoBehaviour {
         MobileAds.SetiOSAppPauseOnBackground(true);
         MobileAds.Initialize(appId);
 
+        rewardBasedVideo = RewardBasedVideoAd.Instance;
+        rewardBasedVideo.OnAdLoaded += HandleRewardBasedVideoLoaded;
+        rewardBasedVideo.OnAdFailedToLoad += HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideo.OnAdOpening += HandleRewardBasedVideoOpened;
+        rewardBasedVideo.OnAdStarted += HandleRewardBasedVideoStarted;
+        rewardBasedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
+        rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
+        rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+        RequestRewardBasedVideo();
+
         Controller.CheckCurrentLoad(true);
     }
 
@@ -95,9 +105,9 @@ public class Ads : MonoBehaviour {
         PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint")+1);
         if(GameController.main)
             GameController.main.UpdateHint();
-        if (Controller.main.shopPrefab)
+        if (Controller.main.canvasShop)
         {
-            Controller.main.shopPrefab.GetComponent<Shop>().UpdateHintInfo();
+            Controller.main.canvasShop.GetComponent<Shop>().UpdateHintInfo();
         }
     }
 
@@ -366,9 +376,9 @@ public class Ads : MonoBehaviour {
                     PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint") + 1);
                     if (GameController.main)
                         GameController.main.UpdateHint();
-                    if (Controller.main.shopPrefab)
+                    if (Controller.main.canvasShop)
                     {
-                        Controller.main.shopPrefab.GetComponent<Shop>().UpdateHintInfo();
+                        Controller.main.canvasShop.GetComponent<Shop>().UpdateHintInfo();
                     }
 
                     break;

@@ -113,9 +113,21 @@ public class Controller : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Opens Home through an interstitial while one is ready; with ads off, at once.
+    /// </summary>
     private static void FinishLoad()
     {
         loaded = true;
+        if (Ads.main.IsInterstitialIsReady())
+        {
+            Ads.actionAfterCloseIntertitial = Ads.ActionAfterCloseInterstitial.OpenHome;
+            Ads.main.ShowInterstitial();
+        }
+        else
+        {
+            main.OnIterstitialClose();
+        }
     }
 
     IEnumerator CheckExtra()

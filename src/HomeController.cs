@@ -40,9 +40,9 @@ public class HomeController : MonoBehaviour
 
     void Update()
     {
-        // Quits only when no shop is open; otherwise the Escape press is left to Controller to
-        // close the shop.
-        if (Input.GetKeyDown(KeyCode.Escape) && !Controller.main.canvasShop)
+        // Quits only when no shop or rate popup is open; otherwise the Escape press is left to
+        // Controller to close it.
+        if (Input.GetKeyDown(KeyCode.Escape) && !Controller.main.canvasShop && !Controller.main.popupRate)
         {
             Application.Quit();
         }

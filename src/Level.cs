@@ -84,7 +84,7 @@ public class Level : MonoBehaviour
         {
             yield return new WaitForSeconds(1f);
         }
-        inforTxt.text = PlayerPrefs.GetInt("lvdmk" + number) + "/" + totalStage;
+        inforTxt.text = (PlayerPrefs.GetInt("lvdmk" + number) - 1) + "/" + totalStage;
         imageStar.SetActive(true);
         imgLock.SetActive(false);
     }

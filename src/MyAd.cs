@@ -28,6 +28,7 @@ public class MyAd : MonoBehaviour {
             PlayerPrefs.SetInt("CurrentApp", i);
         }
         img.sprite = Controller.spriteAds[i];
+        link = "https://play.google.com/store/apps/details?id=" + img.sprite.name;
     }
 
     public void OnClickAds()

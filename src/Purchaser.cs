@@ -163,7 +163,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             Controller.main.SoundPrizeReceive();
             PlayerPrefs.SetInt("Hint",PlayerPrefs.GetInt("Hint")+12);
             if (GameController.main) GameController.main.UpdateHint();
-            if (Controller.main.shopPrefab) Controller.main.shopPrefab.GetComponent<Shop>().UpdateHintInfo();
+            if (Controller.main.canvasShop) Controller.main.canvasShop.GetComponent<Shop>().UpdateHintInfo();
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_BUY_30, StringComparison.Ordinal))
@@ -171,7 +171,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             Controller.main.SoundPrizeReceive();
             PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint") + 30);
             if (GameController.main) GameController.main.UpdateHint();
-            if (Controller.main.shopPrefab) Controller.main.shopPrefab.GetComponent<Shop>().UpdateHintInfo();
+            if (Controller.main.canvasShop) Controller.main.canvasShop.GetComponent<Shop>().UpdateHintInfo();
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_BUY_50, StringComparison.Ordinal))
@@ -179,7 +179,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             Controller.main.SoundPrizeReceive();
             PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint") + 50);
             if (GameController.main) GameController.main.UpdateHint();
-            if (Controller.main.shopPrefab) Controller.main.shopPrefab.GetComponent<Shop>().UpdateHintInfo();
+            if (Controller.main.canvasShop) Controller.main.canvasShop.GetComponent<Shop>().UpdateHintInfo();
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_BUY_200, StringComparison.Ordinal))
@@ -187,7 +187,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
             Controller.main.SoundPrizeReceive();
             PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint") + 200);
             if (GameController.main) GameController.main.UpdateHint();
-            if (Controller.main.shopPrefab) Controller.main.shopPrefab.GetComponent<Shop>().UpdateHintInfo();
+            if (Controller.main.canvasShop) Controller.main.canvasShop.GetComponent<Shop>().UpdateHintInfo();
             Debug.Log(string.Format("ProcessPurchase: PASS. Product: '{0}'", args.purchasedProduct.definition.id));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_UNLOCKLV3, StringComparison.Ordinal))
