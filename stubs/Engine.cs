@@ -217,7 +217,7 @@ namespace UnityEngine
         }
 
         /// <summary>Coroutines end when their object goes inactive or is destroyed.</summary>
-        internal static void StopCoroutines(GameObject go)
+        internal static void StopCoroutines()
         {
             routines.RemoveAll(r => !r.owner || !r.owner.gameObject.activeInHierarchy);
         }

@@ -47,8 +47,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object obj)
         {
-            GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
-            Engine.kept.Add(go.transform.root.gameObject);
+            Engine.kept.Add(((GameObject)obj).transform.root.gameObject);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -94,7 +93,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             activeSelf = value;
             if (!was && activeInHierarchy) Engine.Activate(this);
-            if (was && !activeInHierarchy) Engine.StopCoroutines(this);
+            if (was && !activeInHierarchy) Engine.StopCoroutines();
         }
 
         public T AddComponent<T>() where T : Component

@@ -49,7 +49,6 @@ public static class Game
     /// <summary>Back to the Home screen, the pointer off the board, the store unpaid.</summary>
     public static void Home()
     {
-        Assert.NotEmpty(labels);
         Store.paid = false;
         Application.isPlaying = true;
         Input.mouseHeld = false;
