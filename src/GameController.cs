@@ -120,15 +120,21 @@ public class GameController : MonoBehaviour
                 if (left.x < bottom.x && bottom.x < a.lineXUpper.connectToObject.transform.localPosition.x
                     && bottom.y < left.y && left.y < b.lineYUpper.connectToObject.transform.localPosition.y)
                 {
-                    a.lineXUpper.crossoverLine = new CrossoverLine(b.lineYUpper, a.lineXUpper.crossoverLine);
-                    a.lineXUpper.connectToObject.lineXLower.crossoverLine = new CrossoverLine(b.lineYUpper, a.lineXUpper.connectToObject.lineXLower.crossoverLine);
-                    b.lineYUpper.crossoverLine = new CrossoverLine(a.lineXUpper, b.lineYUpper.crossoverLine);
-                    b.lineYUpper.connectToObject.lineYLower.crossoverLine = new CrossoverLine(a.lineXUpper, b.lineYUpper.connectToObject.lineYLower.crossoverLine);
+                    Cross(a.lineXUpper, b.lineYUpper);
+                    Cross(a.lineXUpper.connectToObject.lineXLower, b.lineYUpper);
+                    Cross(b.lineYUpper, a.lineXUpper);
+                    Cross(b.lineYUpper.connectToObject.lineYLower, a.lineXUpper);
                 }
             }
         }
 
         UpdateHint();
+    }
+
+    /// <summary>Links a crossing span into the front of a Line's list.</summary>
+    static void Cross(Line line, Line crossing)
+    {
+        line.crossoverLine = new CrossoverLine(crossing, line.crossoverLine);
     }
 
     static byte Wires(char cell, char single, char twin)
