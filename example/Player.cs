@@ -62,9 +62,10 @@ public static class Player
         for (int i = 0; i < count && Application.isPlaying; i++) Engine.Frame();
     }
 
-    /// <summary>The pointer goes down for a frame where it is and comes up; the button named WORD, or reading WORD, is clicked.</summary>
+    /// <summary>The pointer goes down for a frame at the screen's top edge, off the board, and comes up; the button named WORD, or reading WORD, is clicked.</summary>
     static void Tap(string word)
     {
+        Point(0, 4.9f);
         Input.mouseHeld = true;
         Engine.Frame();
         Input.mouseHeld = false;

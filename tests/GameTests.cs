@@ -102,8 +102,6 @@ public class GameTests
         LightenUpObject battery = Game.At(0, 1);
         Game.Play("drag 0 1 2 1", "drag 0 1 2 1", "click 1 1");
         Assert.Equal(1, Game.Wires(battery, true));
-        // The taps below press beside the board, not on the wire.
-        Input.mousePosition = new Vector3(0, 0);
         Assert.Contains("Sound: connect", Game.Play("tap Undo"));
         Assert.Equal(2, Game.Wires(battery, true));
         Assert.Contains("Sound: disconnect", Game.Play("tap Undo"));
@@ -121,7 +119,6 @@ public class GameTests
         Game.Open(1, 1);
         LightenUpObject battery = Game.At(-C, C), one = Game.At(C, -C);
         Game.Play(BatteryToTwo, BatteryToTwo);
-        Input.mousePosition = new Vector3(0, 0);
         Game.Play("tap Hint");
         Assert.Equal(1, Game.Wires(battery, true));
         Assert.Equal(0, Game.Wires(one, false));
