@@ -765,6 +765,7 @@ public class LightenUpObject : MonoBehaviour
                 {
                     sv2.x = transform.localScale.x + Time.deltaTime * 0.05f;
                     sv2.y = sv2.x;
+                    transform.localScale = sv2;
                 }
                 else
                 {
@@ -808,6 +809,8 @@ public class LightenUpObject : MonoBehaviour
                     {
                         sv2.x = sv2.y = scaleBattery;
                     }
+
+                    transform.localScale = sv2;
                 }
                 else
                 {

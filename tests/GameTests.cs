@@ -177,7 +177,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TheObjectUnderTheFingerGrowsAndABatterysRingTurns()
+    public void TheObjectUnderTheFingerGrowsAndABatterysRingTurnsThenBothSettle()
     {
         Game.Open(1, 1);
         LightenUpObject two = Game.At(C, C), battery = Game.At(-C, C);
@@ -190,6 +190,12 @@ public class GameTests
         Assert.Equal(0, ring.rotation.eulerAngles.z);
         Game.Play("drag -1.67 1.67 -1.67 1.67");
         Assert.NotEqual(0, ring.rotation.eulerAngles.z);
+        Assert.True(battery.transform.localScale.x > LightenUpObject.scaleBattery);
+        Game.Play("wait 8");
+        Assert.Equal(LightenUpObject.scaleBattery, battery.transform.localScale.x);
+        float still = ring.rotation.eulerAngles.z;
+        Game.Play("wait 1");
+        Assert.Equal(still, ring.rotation.eulerAngles.z);
     }
 
     [Fact]
