@@ -35,6 +35,7 @@ public class Ads : MonoBehaviour {
 		if(main) {
 			if(main!=this) {
 				Destroy(this);
+				return;
 			}
 		} else {
 			main = this;
@@ -431,8 +432,10 @@ public class Ads : MonoBehaviour {
         ableAds = false;
         if (bannerView != null)
             bannerView.Destroy();
+        bannerView = null;
         if (interstitial != null)
             interstitial.Destroy();
+        interstitial = null;
             
     }
 }

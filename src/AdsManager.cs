@@ -13,6 +13,7 @@ public class AdsManager : MonoBehaviour {
             if (main != this)
             {
                 Destroy(this);
+                return;
             }
         }
         else

@@ -572,9 +572,9 @@ public class LightenUpObject : MonoBehaviour
         if (IsI)
         {
             Controller.main.SoundDotDiconnect();
+            UpdateData(false);
         }
 
-        UpdateData(false);
         CheckLight();
 
         return IsI;
@@ -761,7 +761,7 @@ public class LightenUpObject : MonoBehaviour
                 GetComponentInChildren<RotateEffect>().ableRotate = true;
 
                 //phong to
-                if (sv2.x < zoomScaleBattery)
+                if (transform.localScale.x < zoomScaleBattery)
                 {
                     sv2.x = transform.localScale.x + Time.deltaTime * 0.05f;
                     sv2.y = sv2.x;

@@ -7,12 +7,12 @@ public class Loading : MonoBehaviour {
     public Text loadingTxt;
 	public static Loading main;
 	void Start () {
-		Destroy(main);
+		if (main) Destroy(main.gameObject);
 		main = this;
         StartCoroutine(WaitForGameLoading());
         // Kept across scene loads so the label keeps animating while Home opens.
         DontDestroyOnLoad(gameObject);
-		SceneManager.LoadScene("Home");
+		SceneManager.LoadSceneAsync("Home");
     }
 	void Update () {
 		

@@ -25,7 +25,7 @@ public class MyAd : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetInt("CurrentApp", i);
+            PlayerPrefs.SetInt("CurrentApp", i + 1);
         }
         img.sprite = Controller.spriteAds[i];
         link = "https://play.google.com/store/apps/details?id=" + img.sprite.name;

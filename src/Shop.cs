@@ -27,7 +27,6 @@ public class Shop : MonoBehaviour
     {
         if (!ShopSlider.onMove)
         {
-            Controller.main.SoundButton();
             Escape();
         }
     }

@@ -20,7 +20,6 @@ public class Stage : MonoBehaviour
         if (!StageSlider.onMove)
         {
             Controller.main.SoundButton();
-            Controller.main.SoundButton();
             Stage.value = stage;
             Controller.LoadGamePlayScene();
         }

@@ -151,5 +151,11 @@ namespace UnityEngine.SceneManagement
         {
             Engine.sceneToLoad = name;
         }
+
+        /// <summary>As LoadScene: nothing here takes time to load, so the scene is built at the start of the next frame.</summary>
+        public static void LoadSceneAsync(string name)
+        {
+            LoadScene(name);
+        }
     }
 }

@@ -76,6 +76,8 @@ public class GameTests
         Assert.Equal(new[] { 3, 3 }, new int[] { top.number, bottom.number });
         Assert.False(Game.Find("Wire(Clone)"));
         Assert.False(Game.Find("DoubleWire(Clone)"));
+        Assert.False(bottom.Diconnect(false, true, true));
+        Assert.Equal(new[] { 3, 3 }, new int[] { top.number, bottom.number });
     }
 
     [Fact]
