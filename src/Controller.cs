@@ -281,12 +281,12 @@ public class Controller : MonoBehaviour
 
     public void OpenShop()
     {
-        canvasShop = (GameObject)Instantiate(shopPrefab);
+        canvasShop = Instantiate(shopPrefab);
     }
 
     public void OpenPopupRate()
     {
-        popupRate = (GameObject)Instantiate(ratePrefab);
+        popupRate = Instantiate(ratePrefab);
     }
 
 

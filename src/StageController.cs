@@ -33,7 +33,7 @@ public class StageController : MonoBehaviour
     {
         nameLV.text = Level.name;
 
-        stages = new Stage[(int)Stage.total];
+        stages = new Stage[Stage.total];
 
         int cur = PlayerPrefs.GetInt("lvdmk" + Level.value);
 
@@ -79,7 +79,7 @@ public class StageController : MonoBehaviour
             }
 
             // Rows step down 150 from y=320: index 5 lands at column 1, row 1, so (-75, 170).
-            stages[i].transform.localPosition = new Vector2(position.x, 320 - ((int)(i / 4)) * 150);
+            stages[i].transform.localPosition = new Vector2(position.x, 320 - (i / 4) * 150);
 
             i++;
         }

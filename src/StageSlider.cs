@@ -73,7 +73,7 @@ public class StageSlider : MonoBehaviour
         bool first = true;
 
         // Ends once this component is destroyed.
-        while ((StageSlider)this)
+        while (this)
         {
             if (Input.GetMouseButton(0))
             {
