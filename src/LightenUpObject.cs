@@ -8,10 +8,10 @@ public class LightenUpObject : MonoBehaviour
     public static float zoomScaleBulb;
     public static float zoomScaleBattery;
     /// <summary>
-    /// totalBulb is the number of lit bulbs needed to win. totalBuffOn is recounted by CheckLight.
+    /// totalBulb is the number of lit bulbs needed to win. totalBulbOn is recounted by CheckLight.
     /// </summary>
     public static byte totalBulb;
-    public static byte totalBuffOn;
+    public static byte totalBulbOn;
 
     public TextMesh text;
     public byte number;
@@ -69,14 +69,14 @@ public class LightenUpObject : MonoBehaviour
     /// </summary>
     public bool OnConnected(bool isX, bool isUpper, bool saveHistory)
     {
-        bool isD = false;
+        bool isConnected = false;
 
         // Hides the static sv2 that Update uses for zoom.
         Vector2 sv2 = Vector2.one;
 
         //kiem tra dieu kien
-        bool isFirstNeighbor = true;
-        CrossoverLine buff;
+        bool isUncrossed = true;
+        CrossoverLine crossing;
 
         if (isX)
         {
@@ -85,30 +85,30 @@ public class LightenUpObject : MonoBehaviour
             {
                 // A wire is refused if any line crossing this span already carries a wire. This is
                 // what keeps wires from crossing.
-                buff = lineXUpper.crossoverLine;
+                crossing = lineXUpper.crossoverLine;
 
-                while (buff)
+                while (crossing)
                 {
-                    if (buff.crossoverLine.isFirstConnect) isFirstNeighbor = false;
-                    buff = buff.next;
+                    if (crossing.crossoverLine.isFirstConnect) isUncrossed = false;
+                    crossing = crossing.next;
                 }
 
                 // Both ends must still need a wire, unless an end is a battery. This also keeps
                 // the byte counts from wrapping below zero in UpdateData.
-                if ((number > 0 || isBattery) && (lineXUpper.connectToObject.number > 0 || lineXUpper.connectToObject.isBattery) && isFirstNeighbor)
+                if ((number > 0 || isBattery) && (lineXUpper.connectToObject.number > 0 || lineXUpper.connectToObject.isBattery) && isUncrossed)
                 {
                     if (lineXUpper.isFirstConnect)
                     {
                         if (!lineXUpper.isSecondConnect)
                         {
-                            isD = true;
+                            isConnected = true;
                             lineXUpper.isSecondConnect = true;
                         }
                     }
                     else
                     {
                         lineXUpper.isFirstConnect = true;
-                        isD = true;
+                        isConnected = true;
                     }
 
                     // The neighbour's opposite line describes the same span, so its flags are
@@ -117,7 +117,7 @@ public class LightenUpObject : MonoBehaviour
                     lineXUpper.connectToObject.lineXLower.isSecondConnect = lineXUpper.isSecondConnect;
                 }
 
-                if (isD)
+                if (isConnected)
                 {
                     // The old drawing is replaced, so a second wire swaps the single sprite for
                     // the double one.
@@ -153,34 +153,34 @@ public class LightenUpObject : MonoBehaviour
             }
             else
             {
-                buff = lineXLower.crossoverLine;
+                crossing = lineXLower.crossoverLine;
 
-                while (buff)
+                while (crossing)
                 {
-                    if (buff.crossoverLine.isFirstConnect) isFirstNeighbor = false;
-                    buff = buff.next;
+                    if (crossing.crossoverLine.isFirstConnect) isUncrossed = false;
+                    crossing = crossing.next;
                 }
 
-                if ((number > 0 || isBattery) && (lineXLower.connectToObject.number > 0 || lineXLower.connectToObject.isBattery) && isFirstNeighbor)
+                if ((number > 0 || isBattery) && (lineXLower.connectToObject.number > 0 || lineXLower.connectToObject.isBattery) && isUncrossed)
                 {
                     if (lineXLower.isFirstConnect)
                     {
                         if (!lineXLower.isSecondConnect)
                         {
-                            isD = true;
+                            isConnected = true;
                             lineXLower.isSecondConnect = true;
                         }
                     }
                     else
                     {
                         lineXLower.isFirstConnect = true;
-                        isD = true;
+                        isConnected = true;
                     }
                     lineXLower.connectToObject.lineXUpper.isFirstConnect = lineXLower.isFirstConnect;
                     lineXLower.connectToObject.lineXUpper.isSecondConnect = lineXLower.isSecondConnect;
                 }
 
-                if (isD)
+                if (isConnected)
                 {
                     Destroy(lineXLower.drawLineConnected);
                     if (lineXLower.isSecondConnect)
@@ -211,34 +211,34 @@ public class LightenUpObject : MonoBehaviour
             //neighboring di len
             if (isUpper)
             {
-                buff = lineYUpper.crossoverLine;
+                crossing = lineYUpper.crossoverLine;
 
-                while (buff)
+                while (crossing)
                 {
-                    if (buff.crossoverLine.isFirstConnect) isFirstNeighbor = false;
-                    buff = buff.next;
+                    if (crossing.crossoverLine.isFirstConnect) isUncrossed = false;
+                    crossing = crossing.next;
                 }
 
-                if ((number > 0 || isBattery) && (lineYUpper.connectToObject.number > 0 || lineYUpper.connectToObject.isBattery) && isFirstNeighbor)
+                if ((number > 0 || isBattery) && (lineYUpper.connectToObject.number > 0 || lineYUpper.connectToObject.isBattery) && isUncrossed)
                 {
                     if (lineYUpper.isFirstConnect)
                     {
                         if (!lineYUpper.isSecondConnect)
                         {
                             lineYUpper.isSecondConnect = true;
-                            isD = true;
+                            isConnected = true;
                         }
                     }
                     else
                     {
                         lineYUpper.isFirstConnect = true;
-                        isD = true;
+                        isConnected = true;
                     }
                     lineYUpper.connectToObject.lineYLower.isFirstConnect = lineYUpper.isFirstConnect;
                     lineYUpper.connectToObject.lineYLower.isSecondConnect = lineYUpper.isSecondConnect;
                 }
 
-                if (isD)
+                if (isConnected)
                 {
                     Destroy(lineYUpper.drawLineConnected);
                     if (lineYUpper.isSecondConnect)
@@ -265,33 +265,33 @@ public class LightenUpObject : MonoBehaviour
             }
             else
             {
-                buff = lineYLower.crossoverLine;
+                crossing = lineYLower.crossoverLine;
 
-                while (buff)
+                while (crossing)
                 {
-                    if (buff.crossoverLine.isFirstConnect) isFirstNeighbor = false;
-                    buff = buff.next;
+                    if (crossing.crossoverLine.isFirstConnect) isUncrossed = false;
+                    crossing = crossing.next;
                 }
 
-                if ((number > 0 || isBattery) && (lineYLower.connectToObject.number > 0 || lineYLower.connectToObject.isBattery) && isFirstNeighbor)
+                if ((number > 0 || isBattery) && (lineYLower.connectToObject.number > 0 || lineYLower.connectToObject.isBattery) && isUncrossed)
                 {
                     if (lineYLower.isFirstConnect)
                     {
                         if (!lineYLower.isSecondConnect)
                         {
-                            lineYLower.isSecondConnect = isD = true;
+                            lineYLower.isSecondConnect = isConnected = true;
                         }
                     }
                     else
                     {
-                        lineYLower.isFirstConnect = isD = true;
+                        lineYLower.isFirstConnect = isConnected = true;
                     }
 
                     lineYLower.connectToObject.lineYUpper.isFirstConnect = lineYLower.isFirstConnect;
                     lineYLower.connectToObject.lineYUpper.isSecondConnect = lineYLower.isSecondConnect;
                 }
 
-                if (isD)
+                if (isConnected)
                 {
                     Destroy(lineYLower.drawLineConnected);
                     if (lineYLower.isSecondConnect)
@@ -318,7 +318,7 @@ public class LightenUpObject : MonoBehaviour
             }
         }
 
-        if (isD && saveHistory)
+        if (isConnected && saveHistory)
         {
             // The first recorded step creates the history. Later steps go through AddLighten,
             // whose result becomes the new head.
@@ -332,7 +332,7 @@ public class LightenUpObject : MonoBehaviour
             }
         }
 
-        if (isD)
+        if (isConnected)
         {
             // This end's count drops after the neighbour's, so each wire costs one from both
             // numbers. Batteries keep theirs.
@@ -344,7 +344,7 @@ public class LightenUpObject : MonoBehaviour
         isMouseOver = true;
         CheckLight();
 
-        return isD;
+        return isConnected;
     }
 
     /// <summary>
@@ -356,7 +356,7 @@ public class LightenUpObject : MonoBehaviour
     {
         Vector2 sv2 = Vector2.one;
 
-        bool IsI = true;
+        bool isDisconnected = true;
 
         if (isX)
         {
@@ -375,13 +375,13 @@ public class LightenUpObject : MonoBehaviour
                 }
                 else
                 {
-                    IsI = false;
+                    isDisconnected = false;
                 }
 
                 lineXUpper.connectToObject.lineXLower.isFirstConnect = lineXUpper.isFirstConnect;
                 lineXUpper.connectToObject.lineXLower.isSecondConnect = lineXUpper.isSecondConnect;
 
-                if (IsI)
+                if (isDisconnected)
                 {
                     //neu infomation connected !=0  ->sinh draw new
                     if (lineXUpper.isFirstConnect)
@@ -425,13 +425,13 @@ public class LightenUpObject : MonoBehaviour
                 }
                 else
                 {
-                    IsI = false;
+                    isDisconnected = false;
                 }
 
                 lineXLower.connectToObject.lineXUpper.isFirstConnect = lineXLower.isFirstConnect;
                 lineXLower.connectToObject.lineXUpper.isSecondConnect = lineXLower.isSecondConnect;
 
-                if (IsI)
+                if (isDisconnected)
                 {
                     //neu infomation connected !=0  ->sinh draw new
                     if (lineXLower.isFirstConnect)
@@ -475,13 +475,13 @@ public class LightenUpObject : MonoBehaviour
                 }
                 else
                 {
-                    IsI = false;
+                    isDisconnected = false;
                 }
 
                 lineYUpper.connectToObject.lineYLower.isFirstConnect = lineYUpper.isFirstConnect;
                 lineYUpper.connectToObject.lineYLower.isSecondConnect = lineYUpper.isSecondConnect;
 
-                if (IsI)
+                if (isDisconnected)
                 {
                     //neu infomation connected !=0  ->sinh draw new
                     if (lineYUpper.isFirstConnect)
@@ -522,13 +522,13 @@ public class LightenUpObject : MonoBehaviour
                 }
                 else
                 {
-                    IsI = false;
+                    isDisconnected = false;
                 }
 
                 lineYLower.connectToObject.lineYUpper.isFirstConnect = lineYLower.isFirstConnect;
                 lineYLower.connectToObject.lineYUpper.isSecondConnect = lineYLower.isSecondConnect;
 
-                if (IsI)
+                if (isDisconnected)
                 {
                     //neu infomation connected !=0  ->sinh draw new
                     if (lineYLower.isFirstConnect)
@@ -556,7 +556,7 @@ public class LightenUpObject : MonoBehaviour
             }
         }
 
-        if (IsI && saveHistory)
+        if (isDisconnected && saveHistory)
         {
             // Same history rule as for connecting, recorded with false to mark a removal.
             if (GameController.historySystem)
@@ -569,7 +569,7 @@ public class LightenUpObject : MonoBehaviour
             }
         }
 
-        if (IsI)
+        if (isDisconnected)
         {
             Controller.main.SoundDotDiconnect();
             UpdateData(false);
@@ -577,7 +577,7 @@ public class LightenUpObject : MonoBehaviour
 
         CheckLight();
 
-        return IsI;
+        return isDisconnected;
     }
 
     /// <summary>
@@ -629,7 +629,7 @@ public class LightenUpObject : MonoBehaviour
         }
 
         // Counted fresh in this check, then compared with totalBulb below.
-        totalBuffOn = 0;
+        totalBulbOn = 0;
 
         foreach (LightenUpObject data in GameController.system)
         {
@@ -638,7 +638,7 @@ public class LightenUpObject : MonoBehaviour
                 if (data.isLighting)
                 {
                     data.render.sprite = GameController.main.bulbOn;
-                    totalBuffOn++;
+                    totalBulbOn++;
                     data.text.text = string.Empty;
                 }
                 else
@@ -654,7 +654,7 @@ public class LightenUpObject : MonoBehaviour
         }
 
         //kiem tra dieu kien win
-        if (totalBuffOn == totalBulb)
+        if (totalBulbOn == totalBulb)
         {
             GameController.main.Finish();
         }
@@ -700,7 +700,7 @@ public class LightenUpObject : MonoBehaviour
         else if (lineXLower && lineXLower.connectToObject.isLighting && lineXLower.isFirstConnect && number == 0)
         {
             isLighting = true;
-            totalBuffOn++;
+            totalBulbOn++;
         }
         else if (lineYUpper && lineYUpper.connectToObject.isLighting && lineYUpper.isFirstConnect && number == 0)
         {
