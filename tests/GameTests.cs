@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game: jobs 11 to 19, with the rules of wires, light, undo, hint and progress under them.
+/// The game: wires, light, undo, hint and progress.
 /// Level 1 stage 1 is B-2 over ..| over ..1 on cells of 5/3; level 1 stage 3 and level 2 stage 1
 /// have cells of 1 (src/Resources/Levels).
 /// </summary>

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Start and Home: jobs 1 to 7.</summary>
+/// <summary>Start and Home.</summary>
 public class HomeTests
 {
     [Fact]

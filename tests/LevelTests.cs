@@ -4,7 +4,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Levels and stages: jobs 8 to 10.</summary>
+/// <summary>Levels and stages.</summary>
 public class LevelTests
 {
     static Level LevelButton(int number)

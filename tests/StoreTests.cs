@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
 
-/// <summary>Shop, ads and purchases: jobs 20 to 23. The store answers unpaid unless a test sets Store.paid.</summary>
+/// <summary>Shop, ads and purchases. The store answers unpaid unless a test sets Store.paid.</summary>
 public class StoreTests
 {
     [Fact]
